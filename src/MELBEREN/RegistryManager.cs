@@ -1,0 +1,66 @@
+using System;
+
+using Microsoft.Win32;
+
+namespace MELBEREN
+{
+   /// <summary>
+   /// Reads and writes application settings in the registry.
+   /// </summary>
+   /// 
+   public class RegistryManager
+   {
+      private string _ApplicationName = "";
+      public RegistryManager()
+      {
+      }
+      public RegistryManager(string applicationName) 
+      {
+         _ApplicationName = applicationName;      
+      }
+      public string ApplicationName
+      {
+         get{return _ApplicationName;}
+         set{_ApplicationName = value;}
+      }
+      public string KIReadKey(string keyName)
+      {
+         RegistryKey rk;
+         String keyValue = "";
+         // CreateSubKey creates the key when it is missing, so even a read needs write access
+         // under LocalMachine. GetValue gives null for an absent value, so null is returned then,
+         // not "".
+         rk = Registry.LocalMachine.CreateSubKey("SOFTWARE\\KIBase\\" + _ApplicationName);
+         if(rk != null)
+         {
+            keyValue = (string)rk.GetValue(keyName);
+         }
+         rk.Close();
+         return keyValue;
+      }
+
+      public int KIWriteKey(string keyName, string keyValue)
+      {
+         RegistryKey rk = Registry.LocalMachine.CreateSubKey("SOFTWARE\\KIBase\\" + _ApplicationName);
+         rk.SetValue(keyName, keyValue);
+         rk.Close();
+         return 0;
+      }
+      public bool KIIsKeyExist(string keyName)
+      {
+         RegistryKey rk = Registry.LocalMachine.CreateSubKey("SOFTWARE\\KIBase\\" + _ApplicationName);
+         string[] keyNames = rk.GetValueNames();
+        
+         // CompareTo is case-sensitive and uses the current culture.
+         foreach (string s in keyNames)
+            if (s.CompareTo(keyName) == 0)
+            {         
+               rk.Close();
+               return true;
+            }
+
+         rk.Close();
+         return false;
+      }
+   }
+}
