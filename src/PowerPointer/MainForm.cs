@@ -1513,10 +1513,10 @@ namespace PowerPointer
 					//Get Absolute Directory Path
 					if(subDir != null)
 					{
-						// DirectoryInfo.ToString may return a relative name. A ':' is taken to
-						// mean a full path; otherwise the name is appended to the parent
+						// DirectoryInfo.ToString may return a relative name. A rooted path is
+						// taken as it is; otherwise the name is appended to the parent
 						// directory.
-						if(subDir.ToString().Contains(":"))
+						if(System.IO.Path.IsPathRooted(subDir.ToString()))
 						{
 							sAbsTmpDir = subDir.ToString();
 						}

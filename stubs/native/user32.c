@@ -1,0 +1,38 @@
+/* Stand-in for user32.dll's PostMessage. Windows queues a posted message to the window that owns
+   the handle; here that window registers itself with RegisterWindow (not a user32 call) and
+   PostMessage hands the message to it. */
+#include <stdint.h>
+
+typedef void (*receiver)(intptr_t hWnd, int msg, int wParam, int lParam);
+
+#define MAX_WINDOWS 16
+
+static struct { intptr_t hWnd; receiver proc; } windows[MAX_WINDOWS];
+static int count;
+
+int RegisterWindow(intptr_t hWnd, receiver proc)
+{
+	int i;
+	for (i = 0; i < count; i++)
+		if (windows[i].hWnd == hWnd)
+			break;
+	if (i == MAX_WINDOWS)
+		return 0;
+	if (i == count)
+		count++;
+	windows[i].hWnd = hWnd;
+	windows[i].proc = proc;
+	return 1;
+}
+
+intptr_t PostMessage(intptr_t hWnd, int msg, int wParam, int lParam)
+{
+	int i;
+	for (i = 0; i < count; i++)
+		if (windows[i].hWnd == hWnd)
+		{
+			windows[i].proc(hWnd, msg, wParam, lParam);
+			return 1;
+		}
+	return 0;
+}
