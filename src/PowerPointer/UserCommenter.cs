@@ -175,7 +175,7 @@ namespace PowerPointer
 		
 		private void richTextBoxComment_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			switch(e.KeyValue)
+			switch((int)e.KeyCode)
 			{
 				// 13 is Enter. Without Ctrl the key is left to the text box as a line break.
 				case 13:

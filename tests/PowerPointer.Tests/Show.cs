@@ -33,11 +33,12 @@ namespace PowerPointer.Tests
 		}
 
 		/// <summary>
-		/// Clears the stored settings; a start then finds none, as on a new machine.
+		/// Clears the stored settings; the next start finds none.
 		/// </summary>
-		public static void ClearSettings()
+		public static string[] ClearSettings(params string[] titles)
 		{
 			Registry.LocalMachine.DeleteSubKeyTree(SettingsKey, false);
+			return titles;
 		}
 
 		public static void Store(string name, string value)
@@ -50,7 +51,10 @@ namespace PowerPointer.Tests
 			return new MELBEREN.RegistryManager("PowerPointer").KIReadKey(name);
 		}
 
-		public Show(params string[] titles) : this("11.0", ext_ConnectMode.ext_cm_Startup, titles)
+		/// <summary>
+		/// A show with no stored settings, as on a new machine.
+		/// </summary>
+		public Show(params string[] titles) : this("11.0", ext_ConnectMode.ext_cm_Startup, ClearSettings(titles))
 		{
 		}
 
@@ -66,6 +70,8 @@ namespace PowerPointer.Tests
 			}
 			Toolbar = Get<MainForm>(AddIn, "powerPointerForm");
 			Begin(new PowerPoint.Presentation("Presentation1", titles));
+			// The clock and the licence re-check run when a test calls them, not at random.
+			Get<System.Windows.Forms.Timer>("timerMain").Stop();
 		}
 
 		public void Begin(PowerPoint.Presentation presentation)
