@@ -90,6 +90,12 @@ namespace Microsoft.Office.Interop.PowerPoint
 			RegisterWindow(Handle, receiver);
 		}
 
+		protected override void OnHandleDestroyed(EventArgs e)
+		{
+			RegisterWindow(Handle, null);
+			base.OnHandleDestroyed(e);
+		}
+
 		// PostMessage calls this at once; the message is queued to the window, as Windows does.
 		private void Receive(IntPtr hWnd, int msg, int wParam, int lParam)
 		{

@@ -8,18 +8,22 @@ typedef void (*receiver)(intptr_t hWnd, int msg, int wParam, int lParam);
 #define MAX_WINDOWS 16
 
 static struct { intptr_t hWnd; receiver proc; } windows[MAX_WINDOWS];
-static int count;
 
+/* A window registers with its receiver, and with none when its handle goes away. */
 int RegisterWindow(intptr_t hWnd, receiver proc)
 {
-	int i;
-	for (i = 0; i < count; i++)
+	int i, free = -1;
+	for (i = 0; i < MAX_WINDOWS; i++)
+	{
 		if (windows[i].hWnd == hWnd)
 			break;
+		if (free < 0 && windows[i].proc == 0)
+			free = i;
+	}
 	if (i == MAX_WINDOWS)
+		i = free;
+	if (i < 0)
 		return 0;
-	if (i == count)
-		count++;
 	windows[i].hWnd = hWnd;
 	windows[i].proc = proc;
 	return 1;
@@ -28,8 +32,8 @@ int RegisterWindow(intptr_t hWnd, receiver proc)
 intptr_t PostMessage(intptr_t hWnd, int msg, int wParam, int lParam)
 {
 	int i;
-	for (i = 0; i < count; i++)
-		if (windows[i].hWnd == hWnd)
+	for (i = 0; i < MAX_WINDOWS; i++)
+		if (windows[i].hWnd == hWnd && windows[i].proc != 0)
 		{
 			windows[i].proc(hWnd, msg, wParam, lParam);
 			return 1;
