@@ -238,11 +238,11 @@ namespace PowerPointer
 			// buttonActivate
 			// 
 			this.buttonActivate.BackColor = System.Drawing.SystemColors.ActiveCaption;
-			this.buttonActivate.Location = new System.Drawing.Point(168, 88);
+			this.buttonActivate.Location = new System.Drawing.Point(168, 86);
 			this.buttonActivate.MouseEnterBackColor = System.Drawing.Color.Orange;
 			this.buttonActivate.MouseLeaveBackColor = System.Drawing.SystemColors.ActiveCaption;
 			this.buttonActivate.Name = "buttonActivate";
-			this.buttonActivate.Size = new System.Drawing.Size(72, 20);
+			this.buttonActivate.Size = new System.Drawing.Size(72, 24);
 			this.buttonActivate.TabIndex = 5;
 			this.buttonActivate.Text = "&Activate";
 			this.buttonActivate.Click += new System.EventHandler(this.buttonActivate_Click);
@@ -254,7 +254,7 @@ namespace PowerPointer
 			this.buttonOK.MouseEnterBackColor = System.Drawing.Color.Orange;
 			this.buttonOK.MouseLeaveBackColor = System.Drawing.SystemColors.ActiveCaption;
 			this.buttonOK.Name = "buttonOK";
-			this.buttonOK.Size = new System.Drawing.Size(56, 20);
+			this.buttonOK.Size = new System.Drawing.Size(56, 24);
 			this.buttonOK.TabIndex = 3;
 			this.buttonOK.Text = "OK";
 			this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
@@ -266,7 +266,7 @@ namespace PowerPointer
 			this.buttonCancel.MouseEnterBackColor = System.Drawing.Color.Orange;
 			this.buttonCancel.MouseLeaveBackColor = System.Drawing.SystemColors.ActiveCaption;
 			this.buttonCancel.Name = "buttonCancel";
-			this.buttonCancel.Size = new System.Drawing.Size(56, 20);
+			this.buttonCancel.Size = new System.Drawing.Size(56, 24);
 			this.buttonCancel.TabIndex = 4;
 			this.buttonCancel.Text = "&Cancel";
 			this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
@@ -276,7 +276,7 @@ namespace PowerPointer
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(192)), ((System.Byte)(192)), ((System.Byte)(255)));
-			this.ClientSize = new System.Drawing.Size(264, 288);
+			this.ClientSize = new System.Drawing.Size(264, 292);
 			this.ControlBox = false;
 			this.Controls.Add(this.buttonCancel);
 			this.Controls.Add(this.buttonOK);

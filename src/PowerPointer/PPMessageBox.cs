@@ -65,11 +65,11 @@ namespace PowerPointer
 			// buttonClose
 			// 
 			this.buttonClose.BackColor = System.Drawing.SystemColors.ActiveCaption;
-			this.buttonClose.Location = new System.Drawing.Point(256, 76);
+			this.buttonClose.Location = new System.Drawing.Point(256, 72);
 			this.buttonClose.MouseEnterBackColor = System.Drawing.Color.Orange;
 			this.buttonClose.MouseLeaveBackColor = System.Drawing.SystemColors.ActiveCaption;
 			this.buttonClose.Name = "buttonClose";
-			this.buttonClose.Size = new System.Drawing.Size(56, 20);
+			this.buttonClose.Size = new System.Drawing.Size(56, 24);
 			this.buttonClose.TabIndex = 1;
 			this.buttonClose.Text = "OK";
 			this.buttonClose.Click += new System.EventHandler(this.buttonClose_Click);
