@@ -283,7 +283,7 @@ namespace PowerPointer
 			this.Controls.Add(this.groupBoxActivation);
 			this.Controls.Add(this.groupBoxSettings);
 			this.Controls.Add(this.labelTitle);
-			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
 			this.Name = "Options";

@@ -88,7 +88,7 @@ namespace PowerPointer
 			this.ControlBox = false;
 			this.Controls.Add(this.buttonClose);
 			this.Controls.Add(this.labelMessage);
-			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
 			this.Name = "PPMessageBox";

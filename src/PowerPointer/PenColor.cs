@@ -237,7 +237,7 @@ namespace PowerPointer
          this.Controls.Add(this.pictureBoxIndexer);
          this.Controls.Add(this.panel1);
          this.Controls.Add(this.pictureBoxTitle);
-         this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
+         this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
          this.MaximizeBox = false;
          this.MinimizeBox = false;
          this.Name = "PenColor";

@@ -150,7 +150,7 @@ namespace PowerPointer
 			this.Controls.Add(this.labelNotes);
 			this.Controls.Add(this.panelTitle);
 			this.Controls.Add(this.richTextBoxComment);
-			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 			this.Name = "UserCommenter";
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
