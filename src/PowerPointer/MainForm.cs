@@ -1105,6 +1105,7 @@ namespace PowerPointer
 
 				slidePicker.Location=new System.Drawing.Point(buttonGoToSlides.Left+panel2.Left+this.Left, this.Bottom);
 				slidePicker.Show();
+				slidePicker.Activate();
 			}
 			catch(System.Exception ex)
 			{
@@ -1144,6 +1145,7 @@ namespace PowerPointer
 				penColorForm.ActivePen = PenType.FeltTipPen;
 				penColorForm.ActiveColor = penColorForm.FeltTipColor;
 				penColorForm.Show();	
+				penColorForm.Activate();
 			}
 			catch(System.Exception ex)
 			{
@@ -1318,6 +1320,7 @@ namespace PowerPointer
 			_activeUserComment.CommentContent = "";
 			userCommenter.userComment = _activeUserComment;
 			userCommenter.Show();		//Active the user commenter dialog.
+			userCommenter.Activate();
 		}
 
 		#endregion
