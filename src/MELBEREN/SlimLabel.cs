@@ -18,8 +18,10 @@ namespace MELBEREN
 
 		protected override void OnMouseLeave(System.EventArgs e)
 		{
-			// Always Fixed3D on leave, whatever border the label started with.
-			BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+			// Fixed3D once the mouse has left, whatever border the label started with. A new border
+			// recreates the window under Mono, which raises a leave while the mouse is still on it.
+			if (!ClientRectangle.Contains(PointToClient(Control.MousePosition)))
+				BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
 			base.OnMouseLeave (e);
 		}
 	}

@@ -46,6 +46,30 @@ namespace PowerPointer.Tests
 			Assert.Equal(BorderStyle.Fixed3D, slim.BorderStyle);
 		}
 
+		/// <summary>
+		/// Under Mono a new border recreates the label's window, which raises a leave while the
+		/// mouse is still on it: the hover border stays.
+		/// </summary>
+		[Fact]
+		public void SlimLabelKeepsItsHoverBorderWhileTheMouseIsOnIt()
+		{
+			using (Form form = new Form())
+			{
+				SlimLabel slim = new SlimLabel();
+				slim.Dock = DockStyle.Fill;
+				form.Controls.Add(slim);
+				form.FormBorderStyle = FormBorderStyle.None;
+				form.StartPosition = FormStartPosition.Manual;
+				form.Location = new Point(Control.MousePosition.X - 5, Control.MousePosition.Y - 5);
+				form.Show();
+				Application.DoEvents();
+
+				Mouse(slim, "OnMouseEnter");
+				Mouse(slim, "OnMouseLeave");
+				Assert.Equal(BorderStyle.FixedSingle, slim.BorderStyle);
+			}
+		}
+
 		[Fact]
 		public void RegistryManagerWritesReadsAndTellsWhatExists()
 		{
