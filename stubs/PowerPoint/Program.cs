@@ -44,6 +44,8 @@ namespace Microsoft.Office.Interop.PowerPoint
 
 			SlideShowWindow window = new SlideShowWindow(application, presentation);
 			window.Shown += delegate { window.BeginShow(); };
+			// PowerPoint reports an add-in's unhandled exception and the show goes on.
+			System.Windows.Forms.Application.ThreadException += delegate(object sender, System.Threading.ThreadExceptionEventArgs e) { Console.Error.WriteLine(e.Exception); };
 			System.Windows.Forms.Application.Run(window);
 
 			addIn.OnBeginShutdown(ref custom);
