@@ -162,6 +162,10 @@ namespace PowerPointer
          powerPointerForm.Location = new System.Drawing.Point(0,0);
          powerPointerForm.HostAppVersion = Wn.Application.Version;
          powerPointerForm.Show();
+         // A hidden window loses its always-on-top state under a window manager, and it is sent
+         // again only when TopMost changes, so it is set anew for every show after the first.
+         powerPointerForm.TopMost = false;
+         powerPointerForm.TopMost = true;
          // Show activates the form, so focus goes back to the slide show window to keep keyboard
          // input on the show.
          Wn.Activate();
