@@ -26,16 +26,15 @@ namespace MELBEREN
       public string KIReadKey(string keyName)
       {
          RegistryKey rk;
-         String keyValue = "";
-         // CreateSubKey creates the key when it is missing, so even a read needs write access
-         // under LocalMachine. GetValue gives null for an absent value, so null is returned then,
-         // not "".
-         rk = Registry.LocalMachine.CreateSubKey("SOFTWARE\\KIBase\\" + _ApplicationName);
+         String keyValue = null;
+         // The key is opened for reading only. GetValue gives null for an absent value, so null
+         // is returned then, not "", and so it is when the key itself is missing.
+         rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\KIBase\\" + _ApplicationName);
          if(rk != null)
          {
             keyValue = (string)rk.GetValue(keyName);
+            rk.Close();
          }
-         rk.Close();
          return keyValue;
       }
 
@@ -48,12 +47,16 @@ namespace MELBEREN
       }
       public bool KIIsKeyExist(string keyName)
       {
-         RegistryKey rk = Registry.LocalMachine.CreateSubKey("SOFTWARE\\KIBase\\" + _ApplicationName);
+         RegistryKey rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\KIBase\\" + _ApplicationName);
+         if(rk == null)
+         {
+            return false;
+         }
          string[] keyNames = rk.GetValueNames();
         
-         // CompareTo is case-sensitive and uses the current culture.
+         // Value names are compared ignoring case, as the registry compares them.
          foreach (string s in keyNames)
-            if (s.CompareTo(keyName) == 0)
+            if (string.Compare(s, keyName, StringComparison.OrdinalIgnoreCase) == 0)
             {         
                rk.Close();
                return true;

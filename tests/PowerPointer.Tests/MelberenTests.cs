@@ -77,9 +77,11 @@ namespace PowerPointer.Tests
 			RegistryManager settings = new RegistryManager("PowerPointer");
 			Assert.False(settings.KIIsKeyExist("Name"));
 			Assert.Null(settings.KIReadKey("Name"));
+			// Reads open the key for reading only, so they make no key.
+			Assert.Null(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(Show.SettingsKey));
 			settings.KIWriteKey("Name", "Value");
 			Assert.True(settings.KIIsKeyExist("Name"));
-			Assert.False(settings.KIIsKeyExist("name"));
+			Assert.True(settings.KIIsKeyExist("name"));
 			Assert.Equal("Value", settings.KIReadKey("Name"));
 		}
 	}
