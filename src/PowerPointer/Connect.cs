@@ -149,6 +149,18 @@ namespace PowerPointer
       /// <seealso class='IDTExtensibility2' />
       public void OnBeginShutdown(ref System.Array custom)
       {
+         // The sink is taken off the connection point and the form released, so a later load
+         // starts with a subscription and a form of its own.
+         if (m_oConnectionPoint != null)
+         {
+            m_oConnectionPoint.Unadvise(m_Cookie);
+            m_oConnectionPoint = null;
+         }
+         if (powerPointerForm != null)
+         {
+            powerPointerForm.Dispose();
+            powerPointerForm = null;
+         }
       }
 
       /// <summary>

@@ -188,6 +188,12 @@ namespace PowerPointer
 				{
 					components.Dispose();
 				}
+				// The popups are made by this form, so they go with it.
+				penColorForm.Dispose();
+				slidePicker.Dispose();
+				userCommenter.Dispose();
+				optionDialog.Dispose();
+				msgBox.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -596,7 +602,7 @@ namespace PowerPointer
 
 				// Versions below 9 get a persistent warning. Versions 9 and 10 have specific
 				// buttons disabled. Every version reaching this point is marked supported.
-				if(Convert.ToDouble(_HostAppVersion) < 9)
+				if(Convert.ToDouble(_HostAppVersion, System.Globalization.CultureInfo.InvariantCulture) < 9)
 				{
 					msgBox.MsgString = "The PowerPoint you used is an old version that LorbeVan PowerPointer cannot fully support.\r\n\t\t\t\t\tIf you have problems consistantly with your presentations, please uninstall this software or upgrade your Microsoft Office.";
 					msgBox.MsgTextColor = Color.Red;
@@ -606,7 +612,7 @@ namespace PowerPointer
 					msgBox.PPMessageBox_ColorResume();
 				}
 
-				if(Convert.ToDouble(_HostAppVersion) == 9)	//Office 2000 version
+				if(Convert.ToDouble(_HostAppVersion, System.Globalization.CultureInfo.InvariantCulture) == 9)	//Office 2000 version
 				{
 					buttonTextComment.Enabled = false;
 						toolTipMain.SetToolTip(buttonTextComment,"This function is disabled on Microsoft Office 2000.");
@@ -621,7 +627,7 @@ namespace PowerPointer
 						toolTipMain.SetToolTip(buttonDeskTop,"This function is disabled on Microsoft Office 2000.");
 				}
 
-				if(Convert.ToDouble(_HostAppVersion) == 10)	//Office XP version
+				if(Convert.ToDouble(_HostAppVersion, System.Globalization.CultureInfo.InvariantCulture) == 10)	//Office XP version
 				{
 					buttonEraser.Enabled = false;
 						toolTipMain.SetToolTip(buttonEraser,"This function is disabled on Microsoft Office XP.");
@@ -712,7 +718,10 @@ namespace PowerPointer
 				System.IO.Stream s = this.GetType().Assembly.GetManifestResourceStream 
 					("PowerPointer.DeactivitedTitleBar.bmp");
 
+				// The bitmap reads from the stream while it lives; the one it replaces is released.
+				System.Drawing.Image oldTitleBar = pictureBox1.Image;
 				pictureBox1.Image = new System.Drawing.Bitmap(s);
+				oldTitleBar.Dispose();
 				
 				buttonClose.BackColor = Color.FromArgb(120,140,220);
 				buttonNail.BackColor = Color.FromArgb(120,140,220);
@@ -739,7 +748,9 @@ namespace PowerPointer
 					System.IO.Stream s = this.GetType().Assembly.GetManifestResourceStream 
 						("PowerPointer.TitleBar.bmp");
 
+					System.Drawing.Image oldTitleBar = pictureBox1.Image;
 					pictureBox1.Image = new System.Drawing.Bitmap(s);
+					oldTitleBar.Dispose();
 				
 					buttonClose.BackColor = Color.FromArgb(0,88,233);
 					buttonNail.BackColor = Color.FromArgb(0,88,233);
@@ -1410,8 +1421,9 @@ namespace PowerPointer
 		{
 			try
 			{
-				// The comment goes to the slide currently showing, not to userComment.SlideNum.
-				ppWn.Presentation.Slides[ppWn.View.CurrentShowPosition].Comments.Add
+				// The comment goes to userComment.SlideNum, the slide its number and position
+				// were taken from.
+				ppWn.Presentation.Slides[userComment.SlideNum].Comments.Add
 					(
 					userComment.Comment_xPos, 
 					userComment.Comment_yPos,
@@ -1564,8 +1576,12 @@ namespace PowerPointer
 					sAbsFileName = sAbsTmpDir+"\\"+sSlideFileName+i+sSlideFileExt;
 					if(System.IO.File.Exists(sAbsFileName))
 					{
-						// Image.FromFile keeps each file open while the image lives.
-						inImageList.Images.Add(System.Drawing.Image.FromFile(sAbsFileName));
+						// Image.FromFile keeps the file open while the image lives, so the list
+						// gets a copy and the image from the file is released.
+						using(System.Drawing.Image slideImage = System.Drawing.Image.FromFile(sAbsFileName))
+						{
+							inImageList.Images.Add(new System.Drawing.Bitmap(slideImage));
+						}
 					}
 				}
 			}
@@ -1772,16 +1788,17 @@ namespace PowerPointer
 			{
 				Opacity = _FormOpacity;
 
-				// Maps opacity 0.2..1.0 to the slider's Left. Below 0.25 it uses Left = 100*op -
-				// 10, so 0.2 gives 10. Otherwise it uses Left = 100*op - 25, so 0.5 gives 25 and
-				// 1.0 gives 75. The mouse handlers apply the inverse.
-				if(Opacity < 0.25)
+				// Maps opacity to the slider's Left as the mouse handlers read it back. Below 0.2
+				// it uses Left = 100*op - 10, so 0.15 gives 5. Otherwise it uses Left = 100*op -
+				// 25, so 0.5 gives 25 and 1.0 gives 75; the handlers read no Left as 0.2..0.34, so
+				// those take Left 10, which reads 0.35.
+				if(Opacity < 0.2)
 				{
 					buttonOpacitySlider.Left=(int)(100.0*Opacity-10);
 				}
 				else
 				{
-					buttonOpacitySlider.Left=(int)(100.0*Opacity-25);
+					buttonOpacitySlider.Left=Math.Max(10,(int)(100.0*Opacity-25));
 				}
 
 				// Auto-hide starts with the toolbar parked above the screen with 2 pixels showing,
@@ -1918,15 +1935,14 @@ namespace PowerPointer
 				mouse_posOnOpacitySlider.X = Control.MousePosition.X;
 
 				// Moves only while the slider stays inside panel3: to the right until Right plus a
-				// quarter of its width reaches the panel width, to the left while Left is still 0
-				// or more.
+				// quarter of its width reaches the panel width, to the left down to Left 0.
 				if((mouserMoved > 0 && buttonOpacitySlider.Right + buttonOpacitySlider.Width*0.25<panel3.Width) || 
 					(mouserMoved < 0 && buttonOpacitySlider.Left >= 0))
 				{
 					if(mouseDownOnOpacitySlider)
 					{
 						buttonOpacitySlider.Location = new System.Drawing.Point(
-							buttonOpacitySlider.Location.X+mouserMoved,buttonOpacitySlider.Location.Y);
+							Math.Max(0, buttonOpacitySlider.Location.X+mouserMoved),buttonOpacitySlider.Location.Y);
 
 						buttonOpacitySlider.Update();
 

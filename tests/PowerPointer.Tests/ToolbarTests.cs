@@ -195,6 +195,13 @@ namespace PowerPointer.Tests
 				{
 					Assert.Equal(0.15, show.Get<Form>(popup).Opacity, 2);
 				}
+
+				// A quick drag past the left end stops the slider at the end of its track.
+				show.Call("buttonOpacitySlider_MouseDown", slider, null);
+				Cursor.Position = new Point(Cursor.Position.X - 30, 5);
+				show.Call("buttonOpacitySlider_MouseMove", slider, null);
+				Assert.Equal(0, slider.Left);
+				Assert.Equal(0.1, show.Toolbar.Opacity, 2);
 			}
 		}
 
