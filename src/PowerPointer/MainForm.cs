@@ -550,9 +550,9 @@ namespace PowerPointer
 			this.TopMost = true;
 			this.Load += new System.EventHandler(this.MainForm_Load);
 			this.Closed += new System.EventHandler(this.MainForm_Closed);
-			this.Activated += new System.EventHandler(this.Form1_Activated);
+			this.Activated += new System.EventHandler(this.MainForm_Activated);
 			this.MouseEnter += new System.EventHandler(this.MainForm_MouseEnter);
-			this.Deactivate += new System.EventHandler(this.Form1_Deactivate);
+			this.Deactivate += new System.EventHandler(this.MainForm_Deactivate);
 			this.panel1.ResumeLayout(false);
 			this.panel2.ResumeLayout(false);
 			this.panel3.ResumeLayout(false);
@@ -711,7 +711,7 @@ namespace PowerPointer
 			System.Diagnostics.Process.Start("http://www.lorbevan.example"); 
 		}
 
-		private void Form1_Deactivate(object sender, System.EventArgs e)
+		private void MainForm_Deactivate(object sender, System.EventArgs e)
 		{
 			try
 			{
@@ -737,7 +737,7 @@ namespace PowerPointer
 			}
 		}
 
-		private void Form1_Activated(object sender, System.EventArgs e)
+		private void MainForm_Activated(object sender, System.EventArgs e)
 		{
 			try
 			{
@@ -1554,7 +1554,7 @@ namespace PowerPointer
 				string sSlideFileName = "KISlide";
 				string sSlideFileExt = ".jpg";
 				string sAbsFileName = "";
-				// Recorded so Form1_Activated can tell whether a different presentation is now
+				// Recorded so MainForm_Activated can tell whether a different presentation is now
 				// showing.
 				strPreviousSlideName = ppWindow.Presentation.Name;
 

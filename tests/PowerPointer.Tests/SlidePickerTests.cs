@@ -40,7 +40,7 @@ namespace PowerPointer.Tests
 			{
 				show.Window.EndShow();
 				show.Begin(new Presentation("Presentation2", "A", "B", "C", "D"));
-				show.Call("Form1_Activated");
+				show.Call("MainForm_Activated");
 				Assert.Equal(4, show.Get<SlidePicker>("slidePicker").imageListSlideImage.Images.Count);
 			}
 		}

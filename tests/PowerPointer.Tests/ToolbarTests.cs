@@ -246,9 +246,9 @@ namespace PowerPointer.Tests
 				show.Call("pictureBox1_MouseUp", bar, new MouseEventArgs(MouseButtons.Left, 1, 10, 5, 0));
 				Assert.Equal(new Point(190, 95), show.Toolbar.Location);
 
-				show.Call("Form1_Deactivate");
+				show.Call("MainForm_Deactivate");
 				Assert.Equal(Color.FromArgb(120, 140, 220).ToArgb(), ((Bitmap)bar.Image).GetPixel(0, 0).ToArgb());
-				show.Call("Form1_Activated");
+				show.Call("MainForm_Activated");
 				Assert.Equal(Color.FromArgb(0, 88, 233).ToArgb(), ((Bitmap)bar.Image).GetPixel(0, 0).ToArgb());
 
 				show.Call("buttonClose_Click");
