@@ -137,7 +137,7 @@ namespace PowerPointer
 		private bool HidingWindow;
 		private	UserComment _activeUserComment = new UserComment();
 		private bool bPowerPointerFirstStartUp = true;
-		private	string strPreviousSlideName = "";
+		private	string strPreviousPresentationName = "";
 		private	bool _AmplifierInited = false;
 
 		private	int	end=0, length=0;
@@ -760,7 +760,7 @@ namespace PowerPointer
 					// since the last export. The check is skipped during first startup because
 					// MainForm_Load builds them.
 					if(_canExportImage && _canWeSupportThisVersion && !bPowerPointerFirstStartUp 
-						&& ( strPreviousSlideName.CompareTo(ppWindow.Presentation.Name) !=0 
+						&& ( strPreviousPresentationName.CompareTo(ppWindow.Presentation.Name) !=0 
 							|| slidePicker.imageListSlideImage.Images.Count != ppWindow.Presentation.Slides.Count) 
 						)
 					{
@@ -1556,7 +1556,7 @@ namespace PowerPointer
 				string sAbsFileName = "";
 				// Recorded so MainForm_Activated can tell whether a different presentation is now
 				// showing.
-				strPreviousSlideName = ppWindow.Presentation.Name;
+				strPreviousPresentationName = ppWindow.Presentation.Name;
 
 				//Export all slides to temporary files andput those pictures into the 
 				//image list.
