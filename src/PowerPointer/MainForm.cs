@@ -1928,21 +1928,21 @@ namespace PowerPointer
 		{
 			try
 			{
-				int mouserMoved;
-				mouserMoved = Control.MousePosition.X - mouse_posOnOpacitySlider.X ;
-				// Stored every move, so mouserMoved is a per-event delta rather than a distance
+				int mouseMoved;
+				mouseMoved = Control.MousePosition.X - mouse_posOnOpacitySlider.X ;
+				// Stored every move, so mouseMoved is a per-event delta rather than a distance
 				// from the MouseDown point.
 				mouse_posOnOpacitySlider.X = Control.MousePosition.X;
 
 				// Moves only while the slider stays inside panel3: to the right until Right plus a
 				// quarter of its width reaches the panel width, to the left down to Left 0.
-				if((mouserMoved > 0 && buttonOpacitySlider.Right + buttonOpacitySlider.Width*0.25<panel3.Width) || 
-					(mouserMoved < 0 && buttonOpacitySlider.Left >= 0))
+				if((mouseMoved > 0 && buttonOpacitySlider.Right + buttonOpacitySlider.Width*0.25<panel3.Width) || 
+					(mouseMoved < 0 && buttonOpacitySlider.Left >= 0))
 				{
 					if(mouseDownOnOpacitySlider)
 					{
 						buttonOpacitySlider.Location = new System.Drawing.Point(
-							Math.Max(0, buttonOpacitySlider.Location.X+mouserMoved),buttonOpacitySlider.Location.Y);
+							Math.Max(0, buttonOpacitySlider.Location.X+mouseMoved),buttonOpacitySlider.Location.Y);
 
 						buttonOpacitySlider.Update();
 
@@ -1978,29 +1978,29 @@ namespace PowerPointer
 		{
 			try
 			{
-				int mouserMoved;
+				int mouseMoved;
 				// Distance in pixels from the slider's left edge to the click, in screen terms
 				// (form Left plus panel Left plus slider Left).
-				mouserMoved = Control.MousePosition.X - Left 
+				mouseMoved = Control.MousePosition.X - Left 
 					- panel3.Left - buttonOpacitySlider.Left ;
 
 				mouse_posOnOpacitySlider.X = Control.MousePosition.X;
 
-				if((mouserMoved > 0 && buttonOpacitySlider.Right + buttonOpacitySlider.Width*0.25<panel3.Width) || 
-					(mouserMoved < 0 && buttonOpacitySlider.Left >= 0))
+				if((mouseMoved > 0 && buttonOpacitySlider.Right + buttonOpacitySlider.Width*0.25<panel3.Width) || 
+					(mouseMoved < 0 && buttonOpacitySlider.Left >= 0))
 				{
 					int newLoc;
 					newLoc = 0;
 
 					// Caps the jump at panel3.Width - 1.25 * slider width. With 90 and 13 that is
 					// 73.75, truncated to 73, which gives opacity 0.98.
-					if(buttonOpacitySlider.Location.X+mouserMoved > panel3.Width-buttonOpacitySlider.Width*1.25)
+					if(buttonOpacitySlider.Location.X+mouseMoved > panel3.Width-buttonOpacitySlider.Width*1.25)
 					{
 						newLoc = (int)(panel3.Width-buttonOpacitySlider.Width*1.25);
 					}
 					else
 					{
-						newLoc = buttonOpacitySlider.Location.X+mouserMoved;
+						newLoc = buttonOpacitySlider.Location.X+mouseMoved;
 					}
 
 					buttonOpacitySlider.Location = new System.Drawing.Point(
