@@ -974,7 +974,7 @@ namespace PowerPointer
 				// 20..100, glass size 100..500, coefficient 2..5.
 				if(newOpacity >= 20 && newOpacity <= 100)
 				{
-					_FormOpacity = (double)(newOpacity/100.0);
+					_FormOpacity = newOpacity/100.0;
 					_regManager.KIWriteKey("Data1",newOpacity.ToString());
 				}
 
@@ -1271,8 +1271,7 @@ namespace PowerPointer
 					newUserComment.Comment_yPos = ppWindow.Presentation.Slides[newUserComment.SlideNum].Comments[newUserComment.CommentNum-1].Top+10;
 				}
 
-				int res = -2;
-				res = SetUserComment(ref ppWindow, newUserComment);
+				int res = SetUserComment(ref ppWindow, newUserComment);
 
 				if(res == 0 )
 				{
@@ -1736,7 +1735,7 @@ namespace PowerPointer
 						if(_AmplifierSize > 500)
 							_AmplifierSize = 500;
 						if(_AmplifierSize < 100)
-							_AmplifierSize = 100;;
+							_AmplifierSize = 100;
 					}
 					catch
 					{
@@ -1950,11 +1949,11 @@ namespace PowerPointer
 						// gives 0.15.
 						if(buttonOpacitySlider.Left <10)
 						{
-							Opacity = (double)(buttonOpacitySlider.Left+10)/100.0;
+							Opacity = (buttonOpacitySlider.Left+10)/100.0;
 						}
 						else
 						{
-							Opacity = (double)(buttonOpacitySlider.Left+25)/100.0;
+							Opacity = (buttonOpacitySlider.Left+25)/100.0;
 						}
 						// The child popups follow the same opacity so they match the toolbar.
 						_FormOpacity = Opacity;
@@ -2010,11 +2009,11 @@ namespace PowerPointer
 
 					if(buttonOpacitySlider.Left <10)
 					{
-						Opacity = (double)(buttonOpacitySlider.Left+10)/100.0;
+						Opacity = (buttonOpacitySlider.Left+10)/100.0;
 					}
 					else
 					{
-						Opacity = (double)(buttonOpacitySlider.Left+25)/100.0;
+						Opacity = (buttonOpacitySlider.Left+25)/100.0;
 					}
 					_FormOpacity = Opacity;
 					penColorForm.Opacity = _FormOpacity;
