@@ -365,19 +365,19 @@ namespace PowerPointer
 				{
 					if (_CurrentSlide == 2)
 					{
-						_CurrentSlide += -1;
+						_CurrentSlide -= 1;
 						this._SetActiveLabel(1);
 					}
 				}
 				else if (_CurrentSlide == imageListSlideImage.Images.Count)
 				{
-					this.labelSlide1.Image = this.imageListSlideImage.Images[(int)(this._CurrentSlide - 3)];
+					this.labelSlide1.Image = this.imageListSlideImage.Images[this._CurrentSlide - 3];
 					this.labelSlide1.Text = "Slide" + (this._CurrentSlide - 2).ToString();
-					this.labelSlide2.Image = this.imageListSlideImage.Images[(int)(this._CurrentSlide - 2)];
+					this.labelSlide2.Image = this.imageListSlideImage.Images[this._CurrentSlide - 2];
 					this.labelSlide2.Text = "Slide" + (this._CurrentSlide - 1).ToString();
-					this.labelSlide3.Image = this.imageListSlideImage.Images[(int)(this._CurrentSlide - 1)];
+					this.labelSlide3.Image = this.imageListSlideImage.Images[this._CurrentSlide - 1];
 					this.labelSlide3.Text = "Slide" + this._CurrentSlide.ToString();
-					_CurrentSlide += -1;
+					_CurrentSlide -= 1;
 					this._SetActiveLabel(2);
 				}
 				else if ((_CurrentSlide > 1) && (_CurrentSlide < imageListSlideImage.Images.Count))
@@ -385,13 +385,13 @@ namespace PowerPointer
 					// These fill the labels starting one slide above the current one, so the
 					// window scrolls up by one. From _CurrentSlide = 5, the labels show 4, 5 and
 					// 6, and 4 becomes the top and highlighted slide.
-					this.labelSlide1.Image = this.imageListSlideImage.Images[(int)(this._CurrentSlide - 2)];
+					this.labelSlide1.Image = this.imageListSlideImage.Images[this._CurrentSlide - 2];
 					this.labelSlide1.Text = "Slide" + (this._CurrentSlide - 1).ToString();
-					this.labelSlide2.Image = this.imageListSlideImage.Images[(int)(this._CurrentSlide - 1)];
+					this.labelSlide2.Image = this.imageListSlideImage.Images[this._CurrentSlide - 1];
 					this.labelSlide2.Text = "Slide" + this._CurrentSlide.ToString();
-					this.labelSlide3.Image = this.imageListSlideImage.Images[(int)(this._CurrentSlide)];
+					this.labelSlide3.Image = this.imageListSlideImage.Images[this._CurrentSlide];
 					this.labelSlide3.Text = "Slide" + (this._CurrentSlide + 1).ToString();
-					_CurrentSlide += -1;
+					_CurrentSlide -= 1;
 					this._SetActiveLabel(1);
 				}
 				this.labelTitle.Text = "SlidePicker - " + this._CurrentSlide.ToString() + " of " + imageListSlideImage.Images.Count;
@@ -421,11 +421,11 @@ namespace PowerPointer
 				}
 				else if ((_CurrentSlide > 0) && (_CurrentSlide < imageListSlideImage.Images.Count - 2))
 				{
-					this.labelSlide1.Image = this.imageListSlideImage.Images[(int)(this._CurrentSlide)];
+					this.labelSlide1.Image = this.imageListSlideImage.Images[this._CurrentSlide];
 					this.labelSlide1.Text = "Slide" + (this._CurrentSlide + 1).ToString();
-					this.labelSlide2.Image = this.imageListSlideImage.Images[(int)(this._CurrentSlide + 1)];
+					this.labelSlide2.Image = this.imageListSlideImage.Images[this._CurrentSlide + 1];
 					this.labelSlide2.Text = "Slide" + (this._CurrentSlide + 2).ToString();
-					this.labelSlide3.Image = this.imageListSlideImage.Images[(int)(this._CurrentSlide + 2)];
+					this.labelSlide3.Image = this.imageListSlideImage.Images[this._CurrentSlide + 2];
 					this.labelSlide3.Text = "Slide" + (this._CurrentSlide + 3).ToString();
 					
 					_CurrentSlide += 1;
@@ -697,8 +697,7 @@ namespace PowerPointer
 		/// </summary>
 		private int _SetActiveLabel(int inNum)
 		{
-			int nArg = inNum;
-			switch (nArg)
+			switch (inNum)
 			{
 				case 2:
 					// The labels are 124 pixels high and sit at y = 22, 149 and 277. The marker y
