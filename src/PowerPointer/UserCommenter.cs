@@ -175,16 +175,16 @@ namespace PowerPointer
 		
 		private void richTextBoxComment_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			switch((int)e.KeyCode)
+			switch(e.KeyCode)
 			{
-				// 13 is Enter. Without Ctrl the key is left to the text box as a line break.
-				case 13:
+				// Without Ctrl, Enter is left to the text box as a line break.
+				case Keys.Enter:
 					if (e.Control)//ctrl+enter
 					{
 						UpdateComment();
 					}
 					break;
-				case 27:	//esc key pressed
+				case Keys.Escape:	//esc key pressed
 					DiscardComment();
 					break;
 
